@@ -25,9 +25,9 @@ namespace QualaTo.xSyncClassroom.Common.Utility
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, //// アクセス権の継承の設定
                     PropagationFlags.None,  //// アクセス制御エントリの継承のされ方
                     AccessControlType.Allow); //// Allowで受け入れ
-            DirectorySecurity security = Directory.GetAccessControl(path);
+            DirectorySecurity security = new DirectoryInfo(path).GetAccessControl();
             security.SetAccessRule(accessRule1);
-            Directory.SetAccessControl(path, security);
+            new DirectoryInfo(path).SetAccessControl(security);
         }
 
         /// <summary>
