@@ -7,9 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using Dorlaren.xSyncUILib.Utility;
 using QualaTo.xSyncClassroom.Common.Utility;
-using QualaTo.xSyncClassroom.Common.Utility.Constants;
 using QualaTo.xSyncClassroom.Common.Utility.Native;
-using QualaTo.xSyncClassroom.UCF.Models;
 
 #endregion
 

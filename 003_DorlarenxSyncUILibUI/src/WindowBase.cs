@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using Dorlaren.xSyncUILib.Utility;
-using QualaTo.xSyncClassroom.Common.Utility.Constants;
 
 namespace Dorlaren.xSyncUILib.UI {
 	/// <summary>
