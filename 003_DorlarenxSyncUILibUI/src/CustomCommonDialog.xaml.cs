@@ -489,7 +489,7 @@ namespace Dorlaren.xSyncUILib.UI
         /// <param name="key"></param>
         /// <param name="msgParams"></param>
         /// <returns></returns>
-        public static DIALOG_RESULT ShowDialogUseStringResource(string key, DIALOG_BUTTON dialogButton, DIALOG_ICON dialogIcon, params object[] msgParams)
+        public static DIALOG_RESULT ShowDialogUseStringResource(string key, DIALOG_BUTTON dialogButton, DIALOG_ICON dialogIcon = DIALOG_ICON.Information, params object[] msgParams)
         {
             // Same as below with the checkbox turned off.
             return ShowDialogUseStringResource(key, dialogButton, dialogIcon, false, null, msgParams);

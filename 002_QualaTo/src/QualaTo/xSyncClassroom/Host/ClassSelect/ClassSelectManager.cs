@@ -181,7 +181,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                     Utility.Log.Logger.Instance?.Warning("CLASSSELECT, ClassSelectManager.StartSelection(), LessonData file not found");
                     Application.Current?.Dispatcher.Invoke(()=>
                     {
-                        ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_FileNotFound", DIALOG_BUTTON.OK);
+                        ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_FileNotFound", DIALOG_BUTTON.Ok);
                     });
 
                     // ただし、編集がキャンセルされたときの場合は起動しない
@@ -418,7 +418,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                 {
                     Application.Current?.Dispatcher.Invoke(() =>
                     {
-                        ShowDialogUseStringResource("str_TabletLearning_ImportClassInfo_Dialog_FileNotFound", DIALOG_BUTTON.OK);
+                        ShowDialogUseStringResource("str_TabletLearning_ImportClassInfo_Dialog_FileNotFound", DIALOG_BUTTON.Ok);
                     });
                 }
                 else
@@ -474,7 +474,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                     case AnalyzeProcResult.Failed_FileNotFound:
                         Application.Current?.Dispatcher.Invoke(() =>
                         {
-                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileNotFound", DIALOG_BUTTON.OK);
+                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileNotFound", DIALOG_BUTTON.Ok);
                         });
                         result = ClassSelectResult.FileNotFound;
                         break;
@@ -482,7 +482,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                     case AnalyzeProcResult.Failed_CanNotOpenFile:
                         Application.Current?.Dispatcher.Invoke(() =>
                         {
-                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileInUse", DIALOG_BUTTON.OK);
+                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileInUse", DIALOG_BUTTON.Ok);
                         });
                         result = ClassSelectResult.IOError;
                         break;
@@ -490,7 +490,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                     case AnalyzeProcResult.Failed_NotStudentRosterFile:
                         Application.Current?.Dispatcher.Invoke(() =>
                         {
-                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileDifferent", DIALOG_BUTTON.OK);
+                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileDifferent", DIALOG_BUTTON.Ok);
                         });
                         result = ClassSelectResult.ExcelError;
                         break;
@@ -498,7 +498,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                     case AnalyzeProcResult.Failed_Unknown:
                         Application.Current?.Dispatcher.Invoke(() =>
                         {
-                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_ERROR", DIALOG_BUTTON.OK, DIALOG_ICON.CAUTION);
+                            ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_ERROR", DIALOG_BUTTON.Ok, DIALOG_ICON.Warning);
                         });
                         result = ClassSelectResult.Error;
                         break;
@@ -508,7 +508,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
             {
                 Application.Current?.Dispatcher.Invoke(() =>
                 {
-                    ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileNotFound", DIALOG_BUTTON.OK);
+                    ShowDialogUseStringResource("str_TabletLearning_ImportClassInfoExcel_FileNotFound", DIALOG_BUTTON.Ok);
                 });
                 result = ClassSelectResult.FileNotFound;
             }

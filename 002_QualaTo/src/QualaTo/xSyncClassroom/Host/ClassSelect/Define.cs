@@ -1,5 +1,3 @@
-using Dorlaren.xSyncUtitlity.Log;
-
 namespace QualaTo.xSyncClassroom.Host.ClassSelect
 {
 	/// <summary>

@@ -100,7 +100,8 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.DataIO
                 Logger.Instance?.Warning($"CLASSSELECT, {nameof(LessonDataXmlIO)}.{nameof(XmlRead)}(), Exception, Exception={e}");
                 return ClassSelectResult.IOError;
             }
-            catch (XmlException e)
+            // XmlSerializer wraps an XmlException in an InvalidOperationException.
+            catch (Exception e) when (e is XmlException || e.InnerException is XmlException)
             {
                 Logger.Instance?.Warning($"CLASSSELECT ,{nameof(LessonDataXmlIO)}.{nameof(XmlRead)}(), Exception, file={filePath}");
                 Logger.Instance?.Warning($"CLASSSELECT, {nameof(LessonDataXmlIO)}.{nameof(XmlRead)}(), Exception, Exception={e}");

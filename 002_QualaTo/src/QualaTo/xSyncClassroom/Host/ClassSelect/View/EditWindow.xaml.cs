@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Dorlaren.xSyncUILib.UI;
-using Dorlaren.xSyncUtitlity.Log;
 
 namespace QualaTo.xSyncClassroom.Host.ClassSelect.View
 {

@@ -1,10 +1,6 @@
 using Dorlaren.xSyncUILib;
 using Dorlaren.xSyncUILib.UI;
-using QualaTo.xSyncClassroom.Common.Common;
 using QualaTo.xSyncClassroom.Common.Utility;
-using QualaTo.xSyncClassroom.Definition.Definitions;
-using QualaTo.xSyncClassroom.Host.Class.Model.ClassInfo;
-using QualaTo.xSyncClassroom.Host.ClassSelect.Model.Class;
 using System;
 using System.Windows;
 using System.Windows.Controls;

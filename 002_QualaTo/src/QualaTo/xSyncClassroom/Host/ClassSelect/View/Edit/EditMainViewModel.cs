@@ -326,7 +326,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			{
 				// The class name is passed as a format argument for the confirmation text. Removal
 				// happens only on OK; Cancel leaves the list unchanged.
-				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_ClassRemove", CustomCommonDialog.DIALOG_BUTTON.OKCancel, CustomCommonDialog.DIALOG_ICON.Info, SelectedClassData.Name);
+				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_ClassRemove", CustomCommonDialog.DIALOG_BUTTON.OkCancel, CustomCommonDialog.DIALOG_ICON.Information, SelectedClassData.Name);
 				if (result == CustomCommonDialog.DIALOG_RESULT.OK)
 				{
 					// The selected class is removed from Data.Classes, and the Classes handler
@@ -539,7 +539,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		{
 			Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
 			{
-				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_StudentRemove", CustomCommonDialog.DIALOG_BUTTON.OKCancel, CustomCommonDialog.DIALOG_ICON.Info, SelectedStudent.Name);
+				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_StudentRemove", CustomCommonDialog.DIALOG_BUTTON.OkCancel, CustomCommonDialog.DIALOG_ICON.Information, SelectedStudent.Name);
 				if (result == CustomCommonDialog.DIALOG_RESULT.OK)
 				{
 					ObservableCollectionHelper.OnRemoveItem<LessonStudentData>(SelectedClassData.Students, SelectedStudent);
@@ -561,7 +561,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			{
 				// No name is passed here because the confirmation covers the whole list of the
 				// selected class.
-				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_StudentRemoveAll", CustomCommonDialog.DIALOG_BUTTON.OKCancel, CustomCommonDialog.DIALOG_ICON.Info);
+				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_StudentRemoveAll", CustomCommonDialog.DIALOG_BUTTON.OkCancel, CustomCommonDialog.DIALOG_ICON.Information);
 				if (result == CustomCommonDialog.DIALOG_RESULT.OK)
 				{
 					ObservableCollectionHelper.OnRemoveAllItem<LessonStudentData>(SelectedClassData.Students);
@@ -703,7 +703,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		{
 			Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
 			{
-				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_SubjectRemove", CustomCommonDialog.DIALOG_BUTTON.OKCancel, CustomCommonDialog.DIALOG_ICON.Info, SelectedSubject.Name);
+				var result = CustomCommonDialog.ShowDialogUseStringResource("str_TabletLearning_ClassSelect_Dialog_SubjectRemove", CustomCommonDialog.DIALOG_BUTTON.OkCancel, CustomCommonDialog.DIALOG_ICON.Information, SelectedSubject.Name);
 				if (result == CustomCommonDialog.DIALOG_RESULT.OK)
 				{
 					ObservableCollectionHelper.OnRemoveItem<LessonSubjectData>(Data.Subjects, SelectedSubject);

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using QualaTo.xSyncClassroom.Common.Utility;
-using QualaTo.xSyncClassroom.Common.xSyncControls;
-using QualaTo.xSyncClassroom.Common.xSyncControls.Tablet.Student;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using QualaTo.xSyncClassroom.Host.ClassSelect.Data;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Dorlaren.xSyncUILib.ExDialog;
 using QualaTo.xSyncClassroom.Host.ClassSelect.Data;
 using QualaTo.xSyncClassroom.Host.ClassSelect.Utility.Log;
 
