@@ -1,0 +1,71 @@
+// Stand-in for the Windows shell browser (Microsoft.WindowsAPICodePack): the WPF explorer browser
+// control. The view and pane settings are kept; SingleSelection and CheckSelect apply to the list.
+using System;
+using System.Windows.Controls;
+
+namespace Microsoft.WindowsAPICodePack.Controls.WindowsPresentationFoundation
+{
+    public class ExplorerBrowser : UserControl, IDisposable
+    {
+        public ExplorerBrowserControl ExplorerBrowserControl { get; } = new ExplorerBrowserControl();
+
+        private bool singleSelection;
+
+        public ExplorerBrowser()
+        {
+            Content = ExplorerBrowserControl;
+        }
+
+        public ExplorerBrowserViewMode ViewMode
+        {
+            get { return ExplorerBrowserControl.ContentOptions.ViewMode; }
+            set { ExplorerBrowserControl.ContentOptions.ViewMode = value; }
+        }
+
+        public int ThumbnailSize
+        {
+            get { return ExplorerBrowserControl.ContentOptions.ThumbnailSize; }
+            set { ExplorerBrowserControl.ContentOptions.ThumbnailSize = value; }
+        }
+
+        public bool AutoArrange { get; set; }
+
+        public bool NoColumnHeader { get; set; }
+
+        /// <summary>
+        /// Only one entry can be selected at a time.
+        /// </summary>
+        public bool SingleSelection
+        {
+            get { return singleSelection; }
+            set
+            {
+                singleSelection = value;
+                ExplorerBrowserControl.SingleSelection = value;
+            }
+        }
+
+        /// <summary>
+        /// The list shows check boxes, and the checked entries make CheckedItems.
+        /// </summary>
+        public bool CheckSelect
+        {
+            get { return ExplorerBrowserControl.ShowCheckBoxes; }
+            set { ExplorerBrowserControl.ShowCheckBoxes = value; }
+        }
+
+        public PaneVisibilityState NavigationPane { get; set; }
+        public PaneVisibilityState CommandsOrganizePane { get; set; }
+        public PaneVisibilityState CommandsPane { get; set; }
+        public PaneVisibilityState CommandsViewPane { get; set; }
+        public PaneVisibilityState DetailsPane { get; set; }
+        public PaneVisibilityState AdvancedQueryPane { get; set; }
+        public PaneVisibilityState QueryPane { get; set; }
+        public PaneVisibilityState PreviewPane { get; set; }
+
+        public void Dispose()
+        {
+            ExplorerBrowserControl.Dispose();
+        }
+    }
+}
