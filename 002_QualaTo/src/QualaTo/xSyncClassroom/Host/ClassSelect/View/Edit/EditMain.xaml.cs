@@ -70,6 +70,9 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 
         private void btnModeChange_Click(object sender, RoutedEventArgs e)
         {
+            var viewModel = this.DataContext as EditMainViewModel;
+            if (viewModel != null)
+                viewModel.EditMode = sender == this.btnModeEdit ? EnumEditMode.SubjectEdit : EnumEditMode.ClassEdit;
             OnModeChange();
         }
 

@@ -133,6 +133,10 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			Manager = manager;
 			Data = data;
 
+			// The kana column is shown only in Japanese, as the kana field of the input dialogs.
+			ColumnWidthOfKanaInStudentList = COLUMN_WIDTH_OF_KANA_IN_STUDENT_LIST;
+			ColumnVisibilityOfKanaInStudentList = LanguageHelper.IsJapanese ? Visibility.Visible : Visibility.Collapsed;
+
 			// 各リスト内のコレクションのイベント追加
 			// クラスリスト
 			Data.Classes.CollectionChanged += Classes_CollectionChanged;
