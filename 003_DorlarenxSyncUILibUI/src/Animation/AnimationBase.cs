@@ -17,19 +17,17 @@ namespace Dorlaren.xSyncUILib.Animation
         }
 
         /// <summary>
-        /// Sets the value of the key frames of the storyboard's child timeline with that name.
+        /// Sets the value that the storyboard's child timeline with that name ends at (its last
+        /// key frame).
         /// </summary>
         protected static void SetDoubleKeyFrame(Storyboard storyboard, string name, double value)
         {
             foreach (Timeline child in storyboard.Children)
             {
                 DoubleAnimationUsingKeyFrames animation = child as DoubleAnimationUsingKeyFrames;
-                if (animation != null && child.Name == name)
+                if (animation != null && child.Name == name && animation.KeyFrames.Count > 0)
                 {
-                    foreach (DoubleKeyFrame keyFrame in animation.KeyFrames)
-                    {
-                        keyFrame.Value = value;
-                    }
+                    animation.KeyFrames[animation.KeyFrames.Count - 1].Value = value;
                 }
             }
         }
