@@ -69,22 +69,6 @@ namespace Microsoft.WindowsAPICodePack.Shell
             }
             return new ShellObject(path);
         }
-
-        public override bool Equals(object obj)
-        {
-            ShellObject other = obj as ShellObject;
-            return other != null && string.Equals(other.ParsingName, ParsingName, StringComparison.OrdinalIgnoreCase);
-        }
-
-        public override int GetHashCode()
-        {
-            return StringComparer.OrdinalIgnoreCase.GetHashCode(ParsingName);
-        }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 
     /// <summary>
