@@ -20,7 +20,8 @@ namespace Dorlaren.xSyncUILib.UI
 
         /// <summary>
         /// Before the window loads, a ContentRoot panel without a size of its own (a Canvas) takes
-        /// the size of its content, and the window that of the ContentRoot.
+        /// the size of its content, and the window that of the ContentRoot. The content keeps the
+        /// width it was measured at, as the Canvas would let it grow with long input.
         /// </summary>
         protected override void OnSourceInitialized(EventArgs e)
         {
@@ -31,6 +32,11 @@ namespace Dorlaren.xSyncUILib.UI
             {
                 UIElement content = contentRoot.Children[0];
                 content.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                FrameworkElement element = content as FrameworkElement;
+                if (element != null)
+                {
+                    element.Width = content.DesiredSize.Width - element.Margin.Left - element.Margin.Right;
+                }
                 contentRoot.Width = content.DesiredSize.Width;
                 contentRoot.Height = content.DesiredSize.Height;
                 Width = contentRoot.Width;

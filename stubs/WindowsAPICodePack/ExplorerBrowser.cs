@@ -1,5 +1,5 @@
 // Stand-in for the Windows shell browser (Microsoft.WindowsAPICodePack): the WPF explorer browser
-// control. The view and pane settings are kept; SingleSelection and CheckSelect apply to the list.
+// control. The view and pane settings are kept; SingleSelection applies to the list.
 using System;
 using System.Windows.Controls;
 
@@ -9,8 +9,6 @@ namespace Microsoft.WindowsAPICodePack.Controls.WindowsPresentationFoundation
     {
         public ExplorerBrowserControl ExplorerBrowserControl { get; } = new ExplorerBrowserControl();
 
-        private bool singleSelection;
-
         public ExplorerBrowser()
         {
             Content = ExplorerBrowserControl;
@@ -19,13 +17,11 @@ namespace Microsoft.WindowsAPICodePack.Controls.WindowsPresentationFoundation
         public ExplorerBrowserViewMode ViewMode
         {
             get { return ExplorerBrowserControl.ContentOptions.ViewMode; }
-            set { ExplorerBrowserControl.ContentOptions.ViewMode = value; }
         }
 
         public int ThumbnailSize
         {
             get { return ExplorerBrowserControl.ContentOptions.ThumbnailSize; }
-            set { ExplorerBrowserControl.ContentOptions.ThumbnailSize = value; }
         }
 
         public bool AutoArrange { get; set; }
@@ -37,22 +33,13 @@ namespace Microsoft.WindowsAPICodePack.Controls.WindowsPresentationFoundation
         /// </summary>
         public bool SingleSelection
         {
-            get { return singleSelection; }
-            set
-            {
-                singleSelection = value;
-                ExplorerBrowserControl.SingleSelection = value;
-            }
+            set { ExplorerBrowserControl.SingleSelection = value; }
         }
 
         /// <summary>
-        /// The list shows check boxes, and the checked entries make CheckedItems.
+        /// Always false: the list shows no check boxes.
         /// </summary>
-        public bool CheckSelect
-        {
-            get { return ExplorerBrowserControl.ShowCheckBoxes; }
-            set { ExplorerBrowserControl.ShowCheckBoxes = value; }
-        }
+        public bool CheckSelect { get; }
 
         public PaneVisibilityState NavigationPane { get; set; }
         public PaneVisibilityState CommandsOrganizePane { get; set; }

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.WindowsAPICodePack.Shell;
@@ -14,11 +13,14 @@ namespace Microsoft.WindowsAPICodePack.Controls
     public class ExplorerBrowserControl : UserControl, IDisposable
     {
         private readonly ListBox list = new ListBox();
-        private readonly HashSet<ShellObject> checkedItems = new HashSet<ShellObject>();
-        private bool showCheckBoxes;
 
         public event EventHandler SelectionChanged;
-        public event EventHandler CheckedChanged;
+
+        /// <summary>
+        /// Never raised: the list shows no check boxes.
+        /// </summary>
+        public event EventHandler CheckedChanged { add { } remove { } }
+
         public event EventHandler<NavigationPendingEventArgs> NavigationPending;
         public event EventHandler ViewEnumerationComplete;
         public event EventHandler<NavigationCompleteEventArgs> NavigationComplete;
@@ -47,11 +49,11 @@ namespace Microsoft.WindowsAPICodePack.Controls
         }
 
         /// <summary>
-        /// The checked entries; empty unless the list shows check boxes.
+        /// Always empty: the list shows no check boxes.
         /// </summary>
         public ShellObjectCollection CheckedItems
         {
-            get { return new ShellObjectCollection(checkedItems); }
+            get { return new ShellObjectCollection(Enumerable.Empty<ShellObject>()); }
         }
 
         /// <summary>
@@ -60,22 +62,6 @@ namespace Microsoft.WindowsAPICodePack.Controls
         internal bool SingleSelection
         {
             set { list.SelectionMode = value ? SelectionMode.Single : SelectionMode.Extended; }
-        }
-
-        /// <summary>
-        /// Each entry gets a check box; the checked ones make CheckedItems.
-        /// </summary>
-        internal bool ShowCheckBoxes
-        {
-            get { return showCheckBoxes; }
-            set
-            {
-                showCheckBoxes = value;
-                if (NavigationLog.CurrentLocation != null)
-                {
-                    FillList(NavigationLog.CurrentLocation);
-                }
-            }
         }
 
         /// <summary>
@@ -115,7 +101,7 @@ namespace Microsoft.WindowsAPICodePack.Controls
 
             if (!Directory.Exists(location.ParsingName))
             {
-                NavigationFailed?.Invoke(this, new NavigationFailedEventArgs(location));
+                NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
                 return false;
             }
 
@@ -131,8 +117,6 @@ namespace Microsoft.WindowsAPICodePack.Controls
 
         private void FillList(ShellObject location)
         {
-            bool hadChecked = checkedItems.Count > 0;
-            checkedItems.Clear();
             list.Items.Clear();
 
             IEnumerable<string> entries;
@@ -148,28 +132,10 @@ namespace Microsoft.WindowsAPICodePack.Controls
 
             foreach (string path in entries)
             {
-                list.Items.Add(CreateItem(ShellObject.FromParsingName(path)));
+                ShellObject shellObject = ShellObject.FromParsingName(path);
+                string name = Directory.Exists(path) ? shellObject.Name + Path.DirectorySeparatorChar : shellObject.Name;
+                list.Items.Add(new ListBoxItem { Content = name, Tag = shellObject });
             }
-
-            if (hadChecked)
-            {
-                CheckedChanged?.Invoke(this, EventArgs.Empty);
-            }
-        }
-
-        private ListBoxItem CreateItem(ShellObject shellObject)
-        {
-            StackPanel panel = new StackPanel { Orientation = Orientation.Horizontal };
-            if (showCheckBoxes)
-            {
-                CheckBox checkBox = new CheckBox { VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(0, 0, 4, 0) };
-                checkBox.Checked += (sender, e) => { checkedItems.Add(shellObject); CheckedChanged?.Invoke(this, EventArgs.Empty); };
-                checkBox.Unchecked += (sender, e) => { checkedItems.Remove(shellObject); CheckedChanged?.Invoke(this, EventArgs.Empty); };
-                panel.Children.Add(checkBox);
-            }
-            string name = Directory.Exists(shellObject.ParsingName) ? shellObject.Name + Path.DirectorySeparatorChar : shellObject.Name;
-            panel.Children.Add(new TextBlock { Text = name });
-            return new ListBoxItem { Content = panel, Tag = shellObject };
         }
 
         private void List_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -218,7 +184,6 @@ namespace Microsoft.WindowsAPICodePack.Controls
             list.MouseDoubleClick -= List_MouseDoubleClick;
             list.KeyDown -= List_KeyDown;
             list.Items.Clear();
-            checkedItems.Clear();
             NavigationLog.Clear();
         }
     }

@@ -14,21 +14,13 @@ namespace Microsoft.WindowsAPICodePack.Controls
 
     public enum PaneVisibilityState
     {
-        DoNotCare,
         Hide,
         Show,
     }
 
     public enum ExplorerBrowserViewMode
     {
-        Auto,
-        Content,
-        Details,
-        Icon,
-        List,
-        SmallIcon,
         Thumbnail,
-        Tile,
     }
 
     /// <summary>
@@ -93,7 +85,7 @@ namespace Microsoft.WindowsAPICodePack.Controls
     /// </summary>
     public class ExplorerBrowserContentOptions
     {
-        public ExplorerBrowserViewMode ViewMode { get; set; } = ExplorerBrowserViewMode.Auto;
+        public ExplorerBrowserViewMode ViewMode { get; set; }
         public int ThumbnailSize { get; set; } = 96;
     }
 
@@ -124,12 +116,6 @@ namespace Microsoft.WindowsAPICodePack.Controls
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        public ShellObject FailedLocation { get; private set; }
-
-        public NavigationFailedEventArgs(ShellObject failedLocation)
-        {
-            FailedLocation = failedLocation;
-        }
     }
 
     public class OpenRequestEventArgs : EventArgs

@@ -148,6 +148,6 @@ namespace Microsoft.WindowsAPICodePack.Shell.PropertySystem
     /// </summary>
     public class ShellProperty<T>
     {
-        public T Value { get; set; }
+        public T Value { get; }
     }
 }

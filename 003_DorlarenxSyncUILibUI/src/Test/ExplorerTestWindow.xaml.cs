@@ -23,10 +23,15 @@ namespace Dorlaren.xSyncUILib.UI.Test {
 			this.ControlExprorer.IsCommandsViewEnabled = false;
 			this.ControlExprorer.IsRestrictNavigation = true;
 			this.ControlExprorer.InitializePath = "";
+			this.ControlExprorer.FileOpenRequest += ControlExprorer_FileOpenRequest;
 			
 			// The size is set in code because the XAML gives none.
 			Width = 800;
 			Height = 600;
+		}
+
+		private void ControlExprorer_FileOpenRequest(object sender, Explorer.FileOpenRequestEventArgs e) {
+			MessageBox.Show(e.FilePath);
 		}
 	}
 }

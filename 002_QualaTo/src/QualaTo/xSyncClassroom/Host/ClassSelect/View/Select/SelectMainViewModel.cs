@@ -11,18 +11,6 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Select
         private LessonClassData _SelectedClass;
         private LessonSubjectData _SelectedSubject;
 
-        public ClassSelectManager Manager { get; private set; }
-
-        /// <summary>
-        /// 先生のデータ
-        /// </summary>
-        public LessonData OriginalData { get; private set; }
-
-        /// <summary>
-        /// 共通データ
-        /// </summary>
-        public LessonData CommonData { get; private set; }
-
         /// <summary>
         /// The teacher's classes followed by the shared ones (same names kept side by side), and
         /// the subjects of both without repeats.
@@ -63,10 +51,6 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Select
 
         public SelectMainViewModel(ClassSelectManager manager, LessonData originalData, LessonData commonData)
         {
-            Manager = manager;
-            OriginalData = originalData;
-            CommonData = commonData;
-
             Data = new LessonData();
             Data.AddDoNotOverwriteSameClassName(originalData);
             Data.AddDoNotOverwriteSameClassName(commonData);
