@@ -37,7 +37,8 @@ namespace CLSClassInfo
             {
                 if (System.IO.File.Exists(filePath))
                 {
-                    NPOI.SS.UserModel.IWorkbook book = NPOI.SS.UserModel.WorkbookFactory.Create(filePath);
+                    // The workbook is closed when this block ends, so the file is not left open.
+                    using NPOI.SS.UserModel.IWorkbook book = NPOI.SS.UserModel.WorkbookFactory.Create(filePath);
                     NPOI.SS.UserModel.ISheet sheet = book.GetSheetAt(0);
                     NPOI.SS.UserModel.IRow row = null;
 

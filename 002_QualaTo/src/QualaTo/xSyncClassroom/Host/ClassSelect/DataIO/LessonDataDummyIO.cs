@@ -19,13 +19,20 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.DataIO
 		private static LessonData _LessonData;
 
 		/// <summary>
+		/// 固定データを追加済みか
+		/// </summary>
+		private static bool _DefaultDataAdded;
+
+		/// <summary>
 		/// コンストラクタ
 		/// </summary>
 		public LessonDataDummyIO()
 		{
 			// 固定データを使用する場合、固定データを追加する
-			if ( UseDefaultData )
+			// The fixed data is added to the shared store once, by the first such construction.
+			if ( UseDefaultData && !_DefaultDataAdded )
 			{
+				_DefaultDataAdded = true;
 				// _LessonData is static, so every instance shares it; data written through one
 				// instance is read back by the next.
 				if ( null == _LessonData )
@@ -37,8 +44,6 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.DataIO
 
 				// 科目
 				_LessonData.Subjects.Add( new LessonSubjectData() { Name = WPFHelper.FindStringResource( "str_TabletLearning_ClassSelect_Edit_Subject_Japanese" ) } );
-				// Each construction with UseDefaultData set appends these subjects again, so two
-				// instances give every subject twice.
 				_LessonData.Subjects.Add( new LessonSubjectData() { Name = WPFHelper.FindStringResource( "str_TabletLearning_ClassSelect_Edit_Subject_Arithmetic" ) } );
 				_LessonData.Subjects.Add( new LessonSubjectData() { Name = WPFHelper.FindStringResource( "str_TabletLearning_ClassSelect_Edit_Subject_Science" ) } );
 				_LessonData.Subjects.Add( new LessonSubjectData() { Name = WPFHelper.FindStringResource( "str_TabletLearning_ClassSelect_Edit_Subject_SocialStudies" ) } );
@@ -52,16 +57,14 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.DataIO
 
 				// クラス
 				_LessonData.Classes.Add( new LessonClassData() { Name = "１年２組" } );
-				// Each construction appends these classes again, and the student loop below then
-				// fills new and existing classes alike.
+				// The student loop below fills these classes and any written before alike.
 				_LessonData.Classes.Add( new LessonClassData() { Name = "４年３組" } );
 				_LessonData.Classes.Add( new LessonClassData() { Name = "５年２組" } );
 
 				// 生徒
 				foreach ( LessonClassData lessonClass in _LessonData.Classes )
 				{
-					// Every class gets the same 50 students; with 3 classes that is 150 entries,
-					// and a class built by an earlier construction gets another 50 each time.
+					// Every class gets the same 50 students; with 3 classes that is 150 entries.
 					lessonClass.Students.Add( new LessonStudentData() { Name = "柴田 淳", Kana = "しばた あつし", Sex = 1 } );
 					lessonClass.Students.Add( new LessonStudentData() { Name = "宮川 美和子", Kana = "みやかわ みわこ", Sex = 2 } );
 					lessonClass.Students.Add( new LessonStudentData() { Name = "黒川 京子", Kana = "くろかわ きょうこ", Sex = 2 } );

@@ -83,7 +83,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.DataIO
             // IOException one, and all of them must stay ahead of Exception.
             try
             {
-                using (FileStream fs = new FileStream(filePath, FileMode.Open))
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 {
                     xmlData = (T)XmlSerializerHelper.GetXmlSerializer<T>().Deserialize(fs);
                 }

@@ -37,11 +37,16 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
         }
         private void EditMain_Unloaded(object sender, RoutedEventArgs e)
         {
-            // The flag is cleared only when the helper reports a real unload, so a transient
-            // Unloaded does not cause a second subscription on the next Loaded.
+            // The flag is cleared and the view-model event released only when the helper reports a
+            // real unload, so a transient Unloaded does not cause a second subscription on the
+            // next Loaded, and a real one leaves none behind to be added again.
             if (!WPFHelper.CheckControlUnloaded(sender))
                 return;
             this._internalLoaded = false;
+            var vmData = this.DataContext as EditMainViewModel;
+            if (vmData != null) {
+                vmData.ImportFromExcelButtonClicked -= ViewModel_ImportFromExcelButtonClicked;
+            }
         }
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {

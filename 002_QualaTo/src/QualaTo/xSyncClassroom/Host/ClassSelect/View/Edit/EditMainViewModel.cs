@@ -30,12 +30,12 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			set
 			{
 				// 選択クラスのStudentsコレクションのイベント削除
-				if (_SelectedClassData != null)
+				if (_SelectedClassData != null && _SelectedClassData != value)
 				{
-					// The handler is detached before the new value is stored, so a class that is
-					// no longer selected stops refreshing the student commands. It is attached
-					// again below only when the selection really changes, so at most one class's
-					// Students collection feeds these commands at a time.
+					// The handler is detached before a different class is stored, so a class that
+					// is no longer selected stops refreshing the student commands. Assigning the
+					// same class again keeps its handler, so at most one class's Students
+					// collection feeds these commands at a time.
 					_SelectedClassData.Students.CollectionChanged -= Students_CollectionChanged;
 				}
 				if (SetProperty(ref _SelectedClassData, value, nameof(SelectedClassData)))
