@@ -30,8 +30,8 @@ namespace Dorlaren.xSyncUILib.UI
         /// </summary>
         public Brush ArrowBrush
         {
-            // Colour of the drop-down arrow. It also defaults to light gray, so on the default
-            // background the arrow shows only after one of the two brushes is changed.
+            // Colour of the drop-down arrow. Defaults to black, so it shows on the default
+            // background.
             get
             {
                 return GetValue(ArrowBrushProperty) as Brush;
@@ -41,7 +41,7 @@ namespace Dorlaren.xSyncUILib.UI
                 SetValue(ArrowBrushProperty, value);
             }
         }
-        public static DependencyProperty ArrowBrushProperty = DependencyProperty.Register("ArrowBrush", typeof(Brush), typeof(CustomComboBox), new PropertyMetadata(Brushes.LightGray));
+        public static DependencyProperty ArrowBrushProperty = DependencyProperty.Register("ArrowBrush", typeof(Brush), typeof(CustomComboBox), new PropertyMetadata(Brushes.Black));
 
         #endregion
 

@@ -165,6 +165,8 @@ namespace Dorlaren.xSyncUILib.UI
             InitializeComponent();
 
             this.dialogButton = dialogButton;
+            // A dialog closed without a button or key reports what Cancel (Escape) gives.
+            this.DialogResult = this.ConvertDialogResult(DIALOG_RESULT.Cancel);
 
             txtTitle.Text = title;
             txtMessage.Text = message;
@@ -450,7 +452,7 @@ namespace Dorlaren.xSyncUILib.UI
         /// <summary>
         /// 簡易ダイアログを表示する
         /// </summary>
-        public static DIALOG_RESULT ShowDialog(string title, string message, DIALOG_BUTTON dialogButton = DIALOG_BUTTON.Ok, DIALOG_ICON dialogIcon = DIALOG_ICON.Information)
+        public static DIALOG_RESULT ShowDialog(string title, string message, DIALOG_BUTTON dialogButton, DIALOG_ICON dialogIcon)
         {
             // A null owner makes the next overload fall back to CurrentMainWindow.
             return ShowDialog(null, title, message, dialogButton, dialogIcon);
@@ -465,7 +467,7 @@ namespace Dorlaren.xSyncUILib.UI
             };
             dialog.ShowDialog();
 
-            // If the window closes without a button or key, this stays at the enum default, OK.
+            // If the window closes without a button or key, this is the Cancel result.
             return dialog.DialogResult;
         }
 

@@ -35,7 +35,8 @@ namespace Dorlaren.xSyncUILib.UI
             }
             _internalLoaded = true;
 
-            // The window is looked up once and kept; later loads reuse it.
+            // The window is looked up at each load and released at unload, so a load after an
+            // unload registers again.
             if (window == null)
             {
                 window = System.Windows.Window.GetWindow(this) as TouchWindowBase;
@@ -58,6 +59,7 @@ namespace Dorlaren.xSyncUILib.UI
             if (window != null)
             {
                 window.RemoveTouchEnableControl(this);
+                window = null;
             }
         }
 

@@ -78,8 +78,9 @@ namespace Dorlaren.xSyncUILib.UI
         /// <param name="rate">0 - 1</param>
         public void SetScroll(double rate)
         {
-            // Out-of-range input is clamped, e.g. 1.3 becomes 1 and -0.2 becomes 0.
-            if (rate < 0)
+            // Out-of-range input is clamped, e.g. 1.3 becomes 1 and -0.2 becomes 0; NaN, from a
+            // drag with no free travel, becomes 0.
+            if (rate < 0 || double.IsNaN(rate))
             {
                 rate = 0;
             }
@@ -262,6 +263,18 @@ namespace Dorlaren.xSyncUILib.UI
                 ((FrameworkElement)sender).ReleaseMouseCapture();
                 e.Handled = true;
             }
+        }
+
+        /// <summary>
+        /// マウスキャプチャ喪失時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void pnlMouseEvent_LostMouseCapture(object sender, MouseEventArgs e)
+        {
+            // A drag whose capture is lost, e.g. when the window loses focus, ends as a release
+            // does, so the next press starts a new one.
+            this.isScrollPressed = false;
         }
     }
 }

@@ -172,6 +172,7 @@ namespace Dorlaren.xSyncUILib.UI
                 {
                     isDoubleTouch = false;
                     OnDoubleTapped(e);
+                    e.Handled = true;
                     return;
                 }
 

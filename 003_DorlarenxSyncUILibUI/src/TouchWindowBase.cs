@@ -90,15 +90,20 @@ namespace Dorlaren.xSyncUILib.UI
                             break;
                         }
 
-                        // The low and high words of lParam are masked as unsigned 16-bit values,
-                        // so a coordinate of -1 comes out as 65535.
-                        var x = lParam.ToInt32() & 0xFFFF;
-                        var y = (lParam.ToInt32() >> 16) & 0xFFFF;
+                        // The low and high words of lParam are signed 16-bit values, so a
+                        // coordinate left of or above the client area stays negative.
+                        var x = (short)(lParam.ToInt64() & 0xFFFF);
+                        var y = (short)((lParam.ToInt64() >> 16) & 0xFFFF);
+                        // Button and move messages carry client coordinates, the wheel message
+                        // screen ones; a client point is moved by the client area's screen origin.
+                        var screenPos = new Point(x, y);
+                        if((NativeMethod.WM)msg != NativeMethod.WM.MOUSEWHEEL)
+                            screenPos += (Vector)PointToScreen(new Point(0, 0));
                         // Converted from the primary monitor's native pixels to WPF units, so it
                         // can be compared with the RectToScreen bounds.
                         var wpfPos = MonitorHelper.Primary.WPF
                                                   .TransformToPoint(MonitorHelper.Primary.Native,
-                                                                    new Point(x, y));
+                                                                    screenPos);
 
                         // A mouse message that falls inside a registered control is marked
                         // handled. WPF then does not process it, and the base WndProc returns at

@@ -171,8 +171,9 @@ namespace Dorlaren.xSyncUILib.UI.Explorer
             this.ExtArray = new List<string>();
             this.SelectionFiles = new List<string>();
             // The changed callback does not run for a registered default, so the commands panes
-            // are shown here directly.
+            // are shown and single selection is set here directly.
             SetCommandsView(true);
+            SetSingleSelection(SingleSelection);
             SetDetailView(false);
             SetAdQueryView(false);
             SetQueryView(false);
@@ -439,7 +440,7 @@ namespace Dorlaren.xSyncUILib.UI.Explorer
                 // Set only once a non-folder path is reached, so a request that holds only folders
                 // stays unhandled.
                 e.Handled = true;
-                if (!string.IsNullOrEmpty(filePath))
+                if (!string.IsNullOrEmpty(filePath) && FileOpenRequest != null)
                 {
                     this.Dispatcher.BeginInvoke(FileOpenRequest, new object[] { this, new FileOpenRequestEventArgs(filePath) });
                 }

@@ -49,6 +49,8 @@ namespace Dorlaren.xSyncUILib.Behaviors
         protected override void OnDetaching()
         {
             base.OnDetaching();
+            // A hold still timing at detach raises nothing afterwards.
+            timer.Stop();
             AssociatedObject.TouchLeave -= new EventHandler<TouchEventArgs>(AssociatedObject_TouchLeave);
             AssociatedObject.PreviewTouchDown -= new EventHandler<TouchEventArgs>(AssociatedObject_TouchDown);
             AssociatedObject.TouchUp -= new EventHandler<TouchEventArgs>(AssociatedObject_TouchUp);
