@@ -11,9 +11,11 @@ namespace QualaTo.xSyncClassroom.Common.Utility
         public static string  GetUUID()
         {
             string uuid = "";
-            ManagementClass mc = new ManagementClass();
+            // The class and its instance collection are released when the method returns.
+            using ManagementClass mc = new ManagementClass();
             mc.Path = new ManagementPath("Win32_ComputerSystemProduct");
-            foreach (ManagementObject mo in mc.GetInstances())
+            using ManagementObjectCollection instances = mc.GetInstances();
+            foreach (ManagementObject mo in instances)
             {
                 uuid = mo["UUID"].ToString();
                 mo.Dispose();

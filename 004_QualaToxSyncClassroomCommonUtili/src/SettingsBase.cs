@@ -140,7 +140,7 @@ namespace QualaTo.xSyncClassroom.Common.Utility
         public T Load(string filePath)
         {
             T retObj = default(T);
-            using (var fs = new FileStream(filePath, FileMode.Open))
+            using (var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 retObj = (T)GetSerializer().Deserialize(fs);
             }
@@ -167,7 +167,7 @@ namespace QualaTo.xSyncClassroom.Common.Utility
                 // Rechecked because a file may be removed between the listing and this read.
                 if (File.Exists(file))
                 {
-                    using (var fs = new FileStream(file, FileMode.Open))
+                    using (var fs = new FileStream(file, FileMode.Open, FileAccess.Read))
                     {
                         T obj = (T)GetSerializer().Deserialize(fs);
                         if (obj != null)

@@ -20,7 +20,7 @@ namespace QualaTo.xSyncClassroom.Common.Utility
             Directory.CreateDirectory(path);
             FileSystemAccessRule accessRule1 =
                 new FileSystemAccessRule(
-                    new NTAccount("everyone"), //// アカウント作成
+                    new SecurityIdentifier(WellKnownSidType.WorldSid, null), //// アカウント作成
                     FileSystemRights.FullControl, //// アクセスフラグの設定
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, //// アクセス権の継承の設定
                     PropagationFlags.None,  //// アクセス制御エントリの継承のされ方
@@ -134,7 +134,7 @@ namespace QualaTo.xSyncClassroom.Common.Utility
         /// </summary>
         /// <param name="filePath">対象のファイルパス</param>
         /// <returns>ファイルサイズ</returns>
-        public static int GetFileSize(string filePath)
+        public static long GetFileSize(string filePath)
         {
             long size = -1;
             try
@@ -147,7 +147,7 @@ namespace QualaTo.xSyncClassroom.Common.Utility
                 Trace.WriteLine(ex.ToString());
             }
 
-            return (int)size;
+            return size;
         }
     }
 }

@@ -215,11 +215,15 @@ namespace QualaTo.xSyncClassroom.Common.Utility.Log
         /// <returns>成否</returns>
         public int SetLevel(LOGLEVEL level)
         {
-            m_level = level;
-            if (m_Handle == 0)
-                return -1;
-            else
-                return _LoggerConfigure(m_Handle, "Level", ((int)(level)).ToString());
+            // Under the lock, as Write, so Dispose cannot free the handle in between.
+            lock (this.loggerLock)
+            {
+                m_level = level;
+                if (m_Handle == 0)
+                    return -1;
+                else
+                    return _LoggerConfigure(m_Handle, "Level", ((int)(level)).ToString());
+            }
         }
 
         /// <summary>
@@ -239,11 +243,14 @@ namespace QualaTo.xSyncClassroom.Common.Utility.Log
         /// <returns>成否</returns>
         public int SetFiles(int files)
         {
-            m_files = files;
-            if (m_Handle == 0)
-                return -1;
-            else
-                return _LoggerConfigure(m_Handle, "Files", files.ToString());
+            lock (this.loggerLock)
+            {
+                m_files = files;
+                if (m_Handle == 0)
+                    return -1;
+                else
+                    return _LoggerConfigure(m_Handle, "Files", files.ToString());
+            }
         }
 
         /// <summary>
