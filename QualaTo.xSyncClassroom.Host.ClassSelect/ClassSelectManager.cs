@@ -63,7 +63,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
             // Appends numbered placeholder students until the list holds 50. Numbering continues
             // from the current count. Example: with 47 students, entries 48, 49 and 50 are added
             // with two-digit suffixes. A list already at 50 or more is left unchanged.
-            for (int i = students.Count + 1; i <= 50; i++)
+            for (int i = students.Count + 1; i <= Define.STUDENT_COUNT_MAX; i++)
             {
                 LessonStudentData student = new LessonStudentData()
                 {
@@ -322,8 +322,8 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                     try
                     {
                         List<string> filePathes = new List<string>();
-                        filePathes.AddRange(Directory.GetFiles(dirPath, string.Format("*.{0}", "xcci")));
-                        filePathes.AddRange(Directory.GetFiles(dirPath, string.Format("*.{0}", "xml")));
+                        filePathes.AddRange(Directory.GetFiles(dirPath, string.Format("*.{0}", Define.CLASS_INFO_EXTENSION)));
+                        filePathes.AddRange(Directory.GetFiles(dirPath, string.Format("*.{0}", Define.CLASS_INFO_XML_EXTENSION)));
                         foreach (string path in filePathes)
                         {
                             var io = new LessonDataXmlIO();
@@ -527,9 +527,9 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                 // the first rows that fit are added and the rest of the roster is dropped.
                 // Example: 45 existing and 8 read gives 5 added. Existing students are kept, never
                 // replaced.
-                int addCount = existCount + readResult.Count <= 50
+                int addCount = existCount + readResult.Count <= Define.STUDENT_COUNT_MAX
                     ? readResult.Count
-                    : 50 - existCount;
+                    : Define.STUDENT_COUNT_MAX - existCount;
 
                 for (int i = 0; i < addCount; i++)
                 {
@@ -636,8 +636,8 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
                 // keeps its first 20 characters.
                 LessonStudentData data = new LessonStudentData()
                 {
-                    Name = stInfo.Name.Length <= 20 ? stInfo.Name : stInfo.Name.Substring(0, 20),
-                    Kana = stInfo.Phonetic.Length <= 40 ? stInfo.Phonetic : stInfo.Phonetic.Substring(0, 40),
+                    Name = stInfo.Name.Length <= Define.STUDENT_NAME_MAX_LENGTH ? stInfo.Name : stInfo.Name.Substring(0, Define.STUDENT_NAME_MAX_LENGTH),
+                    Kana = stInfo.Phonetic.Length <= Define.STUDENT_KANA_MAX_LENGTH ? stInfo.Phonetic : stInfo.Phonetic.Substring(0, Define.STUDENT_KANA_MAX_LENGTH),
                     Sex = JudgmentGender.JudgmentGenderProc(stInfo.Gender),
                 };
                 toRet.Add(data);

@@ -221,9 +221,7 @@ namespace Dorlaren.xSyncUILib.UI
 			// With press-and-hold off, a held stylus or touch does not turn into a right click.
 			Stylus.SetIsPressAndHoldEnabled(this, false);
 			clickTimer = new DispatcherTimer();
-			// This uses a literal 100 ms and not CLICK_INTERVAL, so a change to the constant alone
-			// has no effect.
-			clickTimer.Interval = TimeSpan.FromMilliseconds(100);
+			clickTimer.Interval = TimeSpan.FromMilliseconds(CLICK_INTERVAL);
 			enableClick = true;
 
 			//關閉RadioButton被選取時的虛線狀況
@@ -442,8 +440,8 @@ namespace Dorlaren.xSyncUILib.UI
 		protected override void OnClick()
 		{
 			System.Diagnostics.Trace.WriteLine("CustomRadioButton, OnClick()");
-			// Clicks within 100 ms of an accepted click are dropped. The timer turns clicking back
-			// on.
+			// Clicks within CLICK_INTERVAL ms of an accepted click are dropped. The timer turns
+			// clicking back on.
 			if (enableClick)
 			{
 				enableClick = false;

@@ -19,19 +19,19 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.Converter
 			switch ( ( int )value )
 			{
 				// 0 is the unspecified state, not a missing value.
-				case 0:
+				case Define.UNSPECIFIED:
 					{
 						ret = WPFHelper.FindStringResource( "str_TabletLearning_ClassSelect_Edit_SexUnspecified" );
 					}
 					break;
 
-				case 1:
+				case Define.MALE:
 					{
 						ret = WPFHelper.FindStringResource( "str_TabletLearning_ClassSelect_Edit_SexMale" );
 					}
 					break;
 
-				case 2:
+				case Define.FEMALE:
 					{
 						ret = WPFHelper.FindStringResource( "str_TabletLearning_ClassSelect_Edit_SexFemale" );
 					}

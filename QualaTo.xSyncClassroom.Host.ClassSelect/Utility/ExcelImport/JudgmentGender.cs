@@ -24,7 +24,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.Utility.ExcelImport
             {
                 if (string.Compare(gender, maleItem, ci, options) == 0)
                 {
-                    return 1;
+                    return Define.MALE;
                 }
             }
 
@@ -32,11 +32,11 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.Utility.ExcelImport
             {
                 if (string.Compare(gender, femaleList, ci, options) == 0)
                 {
-                    return 2;
+                    return Define.FEMALE;
                 }
             }
 
-            return 0;
+            return Define.UNSPECIFIED;
         }
         #endregion
     }

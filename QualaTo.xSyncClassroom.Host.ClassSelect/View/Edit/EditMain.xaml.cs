@@ -132,7 +132,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
                 sfd.InitialDirectory = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 // The default name is a resource prefix plus today's date, e.g. prefix +
                 // "20240131.xcci".
-                sfd.FileName = WPFHelper.FindStringResource("str_TabletLearning_ExportClassInfo_Default_FileName_StartChar") + DateTime.Now.ToString("yyyyMMdd") + ".xcci";
+                sfd.FileName = WPFHelper.FindStringResource("str_TabletLearning_ExportClassInfo_Default_FileName_StartChar") + DateTime.Now.ToString(Define.CLASS_INFO_FILENAME_DATE_FORMAT) + ".xcci";
                 sfd.Filter = WPFHelper.FindStringResource("str_TabletLearning_ClassInfo_FileExtension_Char") + "(*.xcci)|*.xcci";
                 sfd.FilterIndex = 0;
                 sfd.Title = WPFHelper.FindStringResource("str_TabletLearning_ExportClassInfo_Dialog_Title");

@@ -286,7 +286,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		{
 			// At most 50 classes. The check runs again on every Classes change, so Add is
 			// re-enabled as soon as one is removed.
-			if (Data.Classes.Count >= 50)
+			if (Data.Classes.Count >= Define.CLASS_COUNT_MAX)
 			{
 				return false;
 			}
@@ -411,7 +411,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 				CommonInputDialogItemTextData studentKanaData = CreateInputDataStudentKana(string.Empty);
 
 				// 性別選択データ生成
-				CommonInputDialogItemComboData studentSexData = CreateInputDataStudentSex(0);
+				CommonInputDialogItemComboData studentSexData = CreateInputDataStudentSex(Define.UNSPECIFIED);
 
 				// 生徒追加のダイアログ
 				CommonInputDialogViewModel viewModel = new CommonInputDialogViewModel();
@@ -448,7 +448,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			}
 			// At most 50 students per class. Adding one student, filling sample students and
 			// importing are all disabled once the selected class reaches 50.
-			if (SelectedClassData.Students.Count >= 50)
+			if (SelectedClassData.Students.Count >= Define.STUDENT_COUNT_MAX)
 			{
 				return false;
 			}
@@ -467,7 +467,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			{
 				return false;
 			}
-			if (SelectedClassData.Students.Count >= 50)
+			if (SelectedClassData.Students.Count >= Define.STUDENT_COUNT_MAX)
 			{
 				return false;
 			}
@@ -488,7 +488,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			{
 				return false;
 			}
-			if (SelectedClassData.Students.Count >= 50)
+			if (SelectedClassData.Students.Count >= Define.STUDENT_COUNT_MAX)
 			{
 				return false;
 			}
@@ -665,7 +665,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		public bool CanSubjectAddCommand(object obj)
 		{
 			// At most 50 subjects, rechecked on every Subjects change.
-			if (Data.Subjects.Count >= 50)
+			if (Data.Subjects.Count >= Define.SUBJECT_COUNT_MAX)
 			{
 				return false;
 			}
@@ -726,7 +726,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		{
 			// MAX_LEN feeds both the placeholder hint and MaxLength, so the hint always shows the
 			// actual limit (15 for class names).
-			int MAX_LEN = 15;
+			int MAX_LEN = Define.CLASS_NAME_MAX_LENGTH;
 			var classNameData = new CommonInputDialogItemTextData
 			{
 				Title = WPFHelper.FindStringResource("str_TabletLearning_ClassSelect_Dialog_Class_Name_Title"),
@@ -740,7 +740,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		private CommonInputDialogItemTextData CreateInputDataStudentName(string text)
 		{
 			// Student names are limited to 20 characters, with the same value shown in the hint.
-			int MAX_LEN = 20;
+			int MAX_LEN = Define.STUDENT_NAME_MAX_LENGTH;
 			var studentNameData = new CommonInputDialogItemTextData
 			{
 				Title = WPFHelper.FindStringResource("str_TabletLearning_ClassSelect_Dialog_Student_Name_Title"),
@@ -755,7 +755,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		{
 			// Kana is limited to 40 characters and marked required, but the field appears only in
 			// the Japanese dialog.
-			int MAX_LEN = 40;
+			int MAX_LEN = Define.STUDENT_KANA_MAX_LENGTH;
 			var studentKanaData = new CommonInputDialogItemTextData
 			{
 				Title = WPFHelper.FindStringResource("str_TabletLearning_ClassSelect_Dialog_Student_Kana_Title"),
@@ -772,9 +772,9 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 			// come from the same converter used elsewhere, in the current UI culture.
 			var items = new System.Collections.Generic.List<ItemsSourceViewModel>();
 			var converter = new NumberToSexStringConverter();
-			items.Add(new ItemsSourceViewModel { Name = converter.Convert(0, null, null, CultureInfo.CurrentUICulture) as string, Value = 0 });
-			items.Add(new ItemsSourceViewModel { Name = converter.Convert(1, null, null, CultureInfo.CurrentUICulture) as string, Value = 1 });
-			items.Add(new ItemsSourceViewModel { Name = converter.Convert(2, null, null, CultureInfo.CurrentUICulture) as string, Value = 2 });
+			items.Add(new ItemsSourceViewModel { Name = converter.Convert(Define.UNSPECIFIED, null, null, CultureInfo.CurrentUICulture) as string, Value = Define.UNSPECIFIED });
+			items.Add(new ItemsSourceViewModel { Name = converter.Convert(Define.MALE, null, null, CultureInfo.CurrentUICulture) as string, Value = Define.MALE });
+			items.Add(new ItemsSourceViewModel { Name = converter.Convert(Define.FEMALE, null, null, CultureInfo.CurrentUICulture) as string, Value = Define.FEMALE });
 			var studentSexData = new CommonInputDialogItemComboData()
 			{
 				Title = WPFHelper.FindStringResource("str_TabletLearning_ClassSelect_Dialog_Student_Sex_Title"),
@@ -787,7 +787,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect.View.Edit
 		private CommonInputDialogItemTextData CreateInputDataSubjectName(string text)
 		{
 			// Subject names share the 15-character limit of class names.
-			int MAX_LEN = 15;
+			int MAX_LEN = Define.SUBJECT_NAME_MAX_LENGTH;
 			var subjectNameData = new CommonInputDialogItemTextData
 			{
 				Title = WPFHelper.FindStringResource("str_TabletLearning_ClassSelect_Dialog_Subject_Name_Title"),
