@@ -118,7 +118,7 @@ namespace QualaTo.xSyncClassroom.Host.ClassSelect
             dataIO.ClassDataFilePath = DataFilePath;
 
             // データファイルの入出力方法を決定
-            this.DataIO = dataIO as LessonDataIOBase;
+            this.DataIO = dataIO;
         }
 
         #endregion

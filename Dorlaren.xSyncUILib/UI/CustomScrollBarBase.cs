@@ -141,7 +141,7 @@ namespace Dorlaren.xSyncUILib.UI
             
             // サイズ設定
             this.Visibility = Visibility.Visible;
-            FrameworkElement scrollbar = this.GetScrollBar(); ;
+            FrameworkElement scrollbar = this.GetScrollBar();
             if (this.isVertical)
             {
                 // Thumb length follows the visible share, e.g. bar 200 high, view 300, content 600

@@ -88,7 +88,7 @@ namespace Dorlaren.xSyncUILib.UI {
         public IntPtr Hwnd {
 			get {
 				if(this.hwnd == IntPtr.Zero) {
-					this.hwnd = hwnd = WPFHelper.GetHWND(this);
+					this.hwnd = WPFHelper.GetHWND(this);
 				}
 				return this.hwnd;
 			}
@@ -217,8 +217,6 @@ namespace Dorlaren.xSyncUILib.UI {
 
                 
                 Trace.WriteLine("LockWindow" + currentWindowRect.ToRect());
-
-                var currentWindow = MonitorHelper.FindMonitor(this);
 
                 LockWindowRect = currentWindowRect.ToRect();
             } else {

@@ -176,7 +176,6 @@ namespace Dorlaren.xSyncUILib.UI {
         protected bool DragMoveStart() {
             bool result = false;
             if (!isDragMove) {
-                var touch = MonitorHelper.GetCursorPointForWpfWindow(this);
                 this.isDragMove = true;
 
                 result = true;

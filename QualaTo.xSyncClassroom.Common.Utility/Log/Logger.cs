@@ -25,13 +25,13 @@ namespace QualaTo.xSyncClassroom.Common.Utility.Log
             /// <summary>
             /// Lower numbers are more severe; the integer is passed straight to the native logger.
             /// </summary>
-            Severe  = (int) 0,
-            Warning = (int) 1,
-            Info    = (int) 2,
-            Config  = (int) 3,
-            Fine    = (int) 4,
-            Finer   = (int) 5,
-            Finest  = (int) 6,
+            Severe  = 0,
+            Warning = 1,
+            Info    = 2,
+            Config  = 3,
+            Fine    = 4,
+            Finer   = 5,
+            Finest  = 6,
         }
 
         private const string LOGGER_DLL = "Logger.dll";

@@ -245,8 +245,8 @@ namespace Dorlaren.xSyncUILib.UI.Explorer
             {
                 Trace.WriteLine("Navigate " + explorer.ViewMode + " " + explorer.ThumbnailSize);
                 previousIconSize = explorer.ThumbnailSize;
-                ShellObject manulText = ShellObject.FromParsingName(path);
-                Navigate(manulText);
+                ShellObject shellObj = ShellObject.FromParsingName(path);
+                Navigate(shellObj);
             }
             catch (Exception e)
             {
