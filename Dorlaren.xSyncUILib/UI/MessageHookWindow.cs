@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
-using Dorlaren.xSyncUILib.Utility;
 using QualaTo.xSyncClassroom.Common.Utility;
 using QualaTo.xSyncClassroom.Common.Utility.Native;
 
